@@ -314,6 +314,11 @@ public class PlayArea : MonoBehaviour
 
         LVL_Complete_Can.SetActive(true);
 
+        if (PlayerPrefs.GetInt("RATE_CLICK") == 0)
+        {
+            BT_RateUS_Open();
+        }
+
         // Only a first clear of the highest reached level raises LVL_COMPLETED, so replaying an
         // old level does not advance progress.
         if (PlayerPrefs.GetInt("LVL_NO") >= PlayerPrefs.GetInt("LVL_COMPLETED"))
