@@ -172,7 +172,7 @@ public static class Game_Start
         trucks.Not_Enough_Can.SetActive(false);
         trucks.Spin_Obj_Can.SetActive(false);
         Make_Buttons(trucks, cars, "BT_TRUCK_Next", "BT_TRUCK_Prev", "Buy_Truck", "Display_ADS");
-        Make_Button(splash, "BT_NotEnough_Close", trucks.Not_Enough_Can).onClick += () => trucks.Not_Enough_Can.SetActive(false);
+        Make_Button(splash, "BT_NotEnough_Close", trucks.Not_Enough_Can, splash.NotEnough_Can.gameObject).onClick += () => trucks.Not_Enough_Can.SetActive(false);
 
         Label("Coin_Text");
         Label("TOTAL_SPIN_TXT");

@@ -112,7 +112,11 @@ public class Menu_Tests : Game_Test
         Do("click BT_TRUCK_Prev", "wait 0.05", "click Buy_Truck");
         Assert.True(Shown("Not_Enough_Can"));
         Assert.Equal(6999, Pref("TOTAL_DRIFT_COIN"));
-        Do("click BT_NotEnough_Close", "click BT_CarSelect_NEXT", "click BT_Level_2", "wait 0.1");
+        Do("click BT_NotEnough_Close", "click BT_NotEnough_Open");
+        Assert.True(Get<Canvas>("NotEnough_Can").enabled);
+        Do("click BT_NotEnough_Close");
+        Assert.False(Get<Canvas>("NotEnough_Can").enabled || Shown("Not_Enough_Can"));
+        Do("click BT_CarSelect_NEXT", "click BT_Level_2", "wait 0.1");
         Assert.Equal(("Splash", 1), (Engine.Scene_Name, Pref("LVL_NO")));
     }
 
@@ -130,12 +134,17 @@ public class Menu_Tests : Game_Test
     [Fact]
     public void Colours_Two_To_Six_Need_Their_Texture_And_The_Saved_Colour_Paints_The_Car()
     {
-        Do("click BT_Play_Click", "click BT_ColorSelect_3");
+        Do("click BT_Play_Click", "click BT_ColorSelect_2");
         Assert.Equal(("Car_Color_1", 0), (Get<Renderer>("Texture_Change").materials[0].name, Pref("CAR_COLOR")));
-        Do("pref CAR_1_COLOR_TEXTURE_3 1", "click BT_ColorSelect_3");
-        Assert.Equal(("Car_Color_3", 3), (Get<Renderer>("Texture_Change").materials[0].name, Pref("CAR_COLOR")));
+        Do("click BT_ColorSelect_1");
+        Assert.Equal(1, Pref("CAR_COLOR"));
+        for (int colour = 2; colour <= 6; colour++)
+        {
+            Do("pref CAR_1_COLOR_TEXTURE_" + colour + " 1", "click BT_ColorSelect_" + colour);
+            Assert.Equal(("Car_Color_" + colour, colour), (Get<Renderer>("Texture_Change").materials[0].name, Pref("CAR_COLOR")));
+        }
         Play(1);
-        Assert.Equal("Car_Color_3", Get<Renderer>("Car").materials[0].name);
+        Assert.Equal("Car_Color_6", Get<Renderer>("Car").materials[0].name);
     }
 
     [Fact]

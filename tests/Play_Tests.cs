@@ -100,14 +100,14 @@ public class Play_Tests : Game_Test
     [Fact]
     public void Progress_Rises_Only_On_A_First_Clear_And_The_Fourth_Completion_Gives_A_Spin()
     {
-        Do("pref LVL_COMPLETED 3", "pref MMMMMMM 3");
+        Do("pref LVL_COMPLETED 3", "pref MMMMMMM 2");
         Play(2);
         Park(2);
-        Assert.Equal((3, 0, 4), (Pref("LVL_COMPLETED"), Pref("MMMMMMM"), Pref("TOTAL_SPIN")));
+        Assert.Equal((3, 3, 3), (Pref("LVL_COMPLETED"), Pref("MMMMMMM"), Pref("TOTAL_SPIN")));
         Do("click BT_Next", "wait 2");
         Assert.Equal(("NEW_GamePlay", 3), (Engine.Scene_Name, Pref("LVL_NO")));
         Park(3);
-        Assert.Equal((4, 1, 4), (Pref("LVL_COMPLETED"), Pref("MMMMMMM"), Pref("TOTAL_SPIN")));
+        Assert.Equal((4, 0, 4), (Pref("LVL_COMPLETED"), Pref("MMMMMMM"), Pref("TOTAL_SPIN")));
     }
 
     [Fact]
@@ -206,8 +206,8 @@ public class Play_Tests : Game_Test
     public void Watch_Video_Continue_Leaves_More_Than_30_Seconds_As_They_Are()
     {
         Play(1);
-        Do("hit Over_Collision Car", "wait 1.1", "click Watch_Video_Continue_Car");
-        Assert.InRange(PlayArea.timeLeft, 59, 59.9f);
+        Do("wait 25", "hit Over_Collision Car", "wait 1.1", "click Watch_Video_Continue_Car");
+        Assert.InRange(PlayArea.timeLeft, 34, 35);
     }
 
     [Fact]
