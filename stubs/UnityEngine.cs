@@ -106,7 +106,7 @@ namespace UnityEngine
             {
                 if (on == value) return;
                 on = value;
-                if (value && this is MonoBehaviour script && script.awoken && gameObject.active) Engine.Call(script, "OnEnable");
+                if (value && this is MonoBehaviour script && script.awoken) Engine.Enable(script);
             }
         }
     }
@@ -199,7 +199,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        internal static System.Random Source = new System.Random();
+        static readonly System.Random Source = new System.Random();
         public static int Range(int min, int max) => Source.Next(min, max);
     }
 
@@ -360,9 +360,9 @@ namespace UnityEngine
 
         internal static void Remove(GameObject go)
         {
-            go.destroyed = true; go.active = false;
+            go.SetActive(false);
+            go.destroyed = true;
             Objects.Remove(go); Kept.Remove(go);
-            Routines.RemoveAll(r => ReferenceEquals(r.Owner.gameObject, go));
         }
 
         /// <summary>Awake the first time, then OnEnable, as a script's object becomes active.</summary>
