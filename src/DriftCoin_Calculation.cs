@@ -24,12 +24,11 @@ public class DriftCoin_Calculation : MonoBehaviour {
 		TotalCoin_TXT.text = "COIN : " + PlayerPrefs.GetInt("TOTAL_DRIFT_COIN");
 		DriftCoin_TXT.text = "DRIFT  +" + Drift_TMP;
 
-		// Drift flips back to false on the next frame even while DRIFT_START stays 1, so the
-		// coroutine chain ends one tick later.
+		// Drift stays true while DRIFT_START stays 1, so one coroutine chain runs per drift.
 		if(PlayerPrefs.GetInt("DRIFT_START") == 1 && Drift == false) {
 			Drift = true;
 			StartCoroutine(Drift_Coin_Animation());
-		} else {
+		} else if(PlayerPrefs.GetInt("DRIFT_START") != 1) {
 			Drift = false;
 		}
 

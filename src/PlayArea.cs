@@ -147,10 +147,10 @@ public class PlayArea : MonoBehaviour
         if (timeLeft > 0 && CHK_ALERT_OPEN == 0)
         {
             timeLeft -= Time.deltaTime;
-            // Example: 125.4 seconds left gives 2 minutes and 5.4 seconds, which displays as
+            // Example: 125.4 seconds left gives 2 minutes and 5 seconds, which displays as
             // "02:05".
             minutes = Mathf.Floor(timeLeft / 60); ;
-            seconds = timeLeft % 60;
+            seconds = Mathf.Floor(timeLeft % 60);
 
             timeCount += Time.deltaTime;
             C_minutes = Mathf.Floor(timeCount / 60);

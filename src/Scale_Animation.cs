@@ -40,9 +40,8 @@ public class Scale_Animation : MonoBehaviour {
 
 	public void Scale_Ani_Stop() {
 		Start_Stop = true;
-		// A fresh enumerator is passed here, so the running Delay_Scale chain is not stopped by
-		// this call.
-		StopCoroutine(Delay_Scale());
+		// Stops the running Delay_Scale chain, the only coroutines this script starts.
+		StopAllCoroutines();
 		Scaling = false;
 	}
 

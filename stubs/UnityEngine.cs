@@ -123,6 +123,8 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(IEnumerator routine) => Engine.Routines.RemoveAll(r => r.Steps == routine);
+
+        public void StopAllCoroutines() => Engine.Routines.RemoveAll(r => r.Owner == this);
     }
 
     public class Transform : Component

@@ -97,6 +97,9 @@ public class Menu_Tests : Game_Test
         Do("click BT_TRUCK_Prev", "wait 0.05", "click Buy_Truck", "wait 0.05");
         Assert.Equal((4, 1899999999 - 35000, 1), (Pref("SELECTED_TRUCK"), Pref("TOTAL_DRIFT_COIN"), Pref("NEW_TRUCK_4_BUY")));
         Assert.True(Get<Button>("BT_CarSelect_NEXT").interactable && !Shown("Not_Enough_Can"));
+        Get<Scale_Animation>("BT_CarSelect_NEXT").Scale_Ani_Stop();
+        Do("wait 1");
+        Assert.InRange(GameObject.Find("BT_CarSelect_NEXT").transform.localScale.x, 1f, 1.02f);
     }
 
     [Fact]

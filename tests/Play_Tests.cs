@@ -41,7 +41,7 @@ public class Play_Tests : Game_Test
         Play(1);
         Do("wait 20");
         Assert.InRange(PlayArea.timeLeft, 39, 40);
-        Assert.Equal("TIME - 00:" + PlayArea.timeLeft.ToString("00"), Text("Time_TXT"));
+        Assert.Equal("TIME - 00:39", Text("Time_TXT"));
         Do("wait 40");
         Assert.Equal(("TIME - 00:00", true, 0f, 0), (Text("Time_TXT"), Get<Rigidbody>("Car").isKinematic, AudioListener.volume, Pref("CAR_SOUND")));
         Assert.False(Shown("LVL_Failed_Can"));
@@ -244,9 +244,9 @@ public class Play_Tests : Game_Test
         int coins = Pref("TOTAL_DRIFT_COIN");
         Do("pref DRIFT_START 1", "wait 0.5");
         int drift = int.Parse(Text("DriftCoin_TXT").Replace("DRIFT  +", ""));
-        Assert.True(drift > 0 && Shown("DriftCoinAnim_Obj"));
+        Assert.True(drift >= 4 && drift <= 5 && Shown("DriftCoinAnim_Obj"));
         Do("pref DRIFT_START 0", "wait 1.2");
-        Assert.InRange(Pref("TOTAL_DRIFT_COIN"), coins + drift, coins + 2 * drift);
+        Assert.InRange(Pref("TOTAL_DRIFT_COIN"), coins + drift, coins + drift + 1);
         Assert.Equal(("COIN : " + Pref("TOTAL_DRIFT_COIN"), "DRIFT  +0", false), (Text("TotalCoin_TXT"), Text("DriftCoin_TXT"), Shown("DriftCoinAnim_Obj")));
     }
 
