@@ -47,7 +47,7 @@ public class Move_Pole : MonoBehaviour
         }
         else
         {
-            gameObject.transform.localPosition = Vector3.Lerp(gameObject.transform.localPosition, new Vector3(gameObject.transform.localPosition.x, end, gameObject.transform.localPosition.z), 0.009f); ;
+            gameObject.transform.localPosition = Vector3.Lerp(gameObject.transform.localPosition, new Vector3(gameObject.transform.localPosition.x, end, gameObject.transform.localPosition.z), 0.009f);
         }
     }
 

@@ -149,7 +149,7 @@ public class PlayArea : MonoBehaviour
             timeLeft -= Time.deltaTime;
             // Example: 125.4 seconds left gives 2 minutes and 5 seconds, which displays as
             // "02:05".
-            minutes = Mathf.Floor(timeLeft / 60); ;
+            minutes = Mathf.Floor(timeLeft / 60);
             seconds = Mathf.Floor(timeLeft % 60);
 
             timeCount += Time.deltaTime;
