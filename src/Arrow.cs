@@ -19,18 +19,18 @@ public class Arrow : MonoBehaviour {
         {
             // Checkpoints take priority; the parking spot is only targeted once no active object
             // tagged CheckPoint remains.
-            GameObject mGameObject = GameObject.FindGameObjectWithTag("CheckPoint");
+            GameObject CheckPoint_Obj = GameObject.FindGameObjectWithTag("CheckPoint");
 
-            GameObject mGameObject2 = GameObject.FindGameObjectWithTag("ParkPlace");
+            GameObject ParkPlace_Obj = GameObject.FindGameObjectWithTag("ParkPlace");
 
-            if (mGameObject)
+            if (CheckPoint_Obj)
             {
-                transform.LookAt(mGameObject.transform);
+                transform.LookAt(CheckPoint_Obj.transform);
             }
 
-            else if (mGameObject2)
+            else if (ParkPlace_Obj)
             {
-                transform.LookAt(mGameObject2.transform);
+                transform.LookAt(ParkPlace_Obj.transform);
             }
             else
             {

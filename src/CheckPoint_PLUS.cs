@@ -80,10 +80,10 @@ public class CheckPoint_PLUS : MonoBehaviour {
             // Every checkpoint, including the last, awards 200 coins, so 5 checkpoints give 1000.
             PlayerPrefs.SetInt("TOTAL_DRIFT_COIN", PlayerPrefs.GetInt("TOTAL_DRIFT_COIN") + 200);
 
-            GameObject mGameObject = GameObject.Find("SOUND");
-            if (mGameObject)
+            GameObject SoundScript_Object = GameObject.Find("SOUND");
+            if (SoundScript_Object)
             {
-                mGameObject.GetComponent<Sound_Manager>().PointCollect_Sound();
+                SoundScript_Object.GetComponent<Sound_Manager>().PointCollect_Sound();
             }
         }
 	}
